@@ -1,0 +1,17 @@
+using VELMENEX.DevKit.APP;
+using UnityEngine;
+
+/// <summary>
+/// 应用
+/// </summary>
+public class TJApp
+{
+    public static string channel
+    {
+        get
+        {
+            // Channel string taken from the app Manager singleton.
+            return VELMENEX.DevKit.KBI<Manager>.instance.channel;
+        }
+    }
+}
