@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Holds a list of car facts meant for a text field.
+/// Holds a list of car facts and shows one on a text field.
 /// </summary>
 public class FunnyFactsController : MonoBehaviour {
     [Header("Funny Fact Text")]
@@ -57,8 +57,9 @@ public class FunnyFactsController : MonoBehaviour {
     }
 
     /// <summary>
-    /// This has no body, so calling it changes nothing on screen.
+    /// Puts a random fact on the text.
     /// </summary>
     public void NewFunnyFact() {
+        T_Funny_Fact.text = Facts[Random.Range(0, Facts.Count)];
     }
 }

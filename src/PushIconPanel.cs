@@ -30,7 +30,7 @@ public class PushIconPanel : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        PushIconShow();
     }
 
     // Update is called once per frame
@@ -43,6 +43,7 @@ public class PushIconPanel : MonoBehaviour
     public void PushIconShow()
     {
         Debug.Log("---------开始互推-----------");
+        StartCoroutine("PushMiniIconAdShow");
     }
 
     IEnumerator PushMiniIconAdShow()
