@@ -166,8 +166,6 @@ public class GameController : MonoBehaviour {
             //Calc score
             if ((int)(Player.transform.position.x / 3f) > 0 && SCORE <= (int)(Player.transform.position.x / 3f)) {
                 SCORE = (int)(Player.transform.position.x / 3f);
-            } else {
-                SCORE = 0;
             }
             bestScore = SCORE > bestScore ? SCORE : bestScore;
             // Saves only when the count changes, so storage is not written every frame.

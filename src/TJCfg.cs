@@ -67,7 +67,9 @@ public class TJCfg {
         // With a null action this call only retries the flush.
         if (config || apis.Length < 1)
         {
-            foreach (var item in waitForDataList)
+            var items = waitForDataList.ToArray();
+            waitForDataList.Clear();
+            foreach (var item in items)
             {
                 try
                 {
@@ -78,7 +80,6 @@ public class TJCfg {
                     Debug.LogException(exp);
                 }
             }
-            waitForDataList.Clear();
         }
     }
 

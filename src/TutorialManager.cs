@@ -56,7 +56,8 @@ public class TutorialManager : MonoBehaviour
                 if (Input.GetMouseButtonDown(0))
                 {
                     Time.timeScale = 1.3f;
-                    // Each tap in END starts another fade coroutine, and these run side by side.
+                    // A new tap restarts the fade from the current alpha, so only one fade runs.
+                    StopCoroutine("LerpBlackScreen");
                     StartCoroutine("LerpBlackScreen");
                 }
             }

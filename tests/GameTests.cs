@@ -78,6 +78,10 @@ public class GameTests : Fresh
         Assert.Equal((int)(X(s) / 3), GameController.SCORE);
         Assert.Equal(GameController.SCORE, GameController.bestScore);
         Assert.Equal(X(s) + 5, Camera.main.transform.position.x, 3);
+        int best = GameController.SCORE;
+        s.Player.transform.position -= new Vector3(6, 0, 0);
+        s.Play("wait:1");
+        Assert.Equal(best, GameController.SCORE);
         Assert.True(Camera.main.orthographicSize > 5);
 
         var chunks = Enumerable.Range(0, s.ChM.transform.childCount).Select(i => s.ChM.transform.GetChild(i).GetComponent<ChunkCaracs>()).ToList();

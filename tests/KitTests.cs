@@ -154,6 +154,10 @@ public class KitTests : Fresh
         TJCfg.config = false;
         TJCfg.WaitForData(() => ran += "c");
         Assert.Equal("abc", ran);
+
+        var chained = false;
+        TJCfg.WaitForData(() => { ran += "d"; if (!chained) { chained = true; TJCfg.WaitForData(() => ran += "e"); } });
+        Assert.Equal("abcde", ran);
     }
 
     class Throwing : TJGsa.Api
