@@ -83,25 +83,25 @@ public class BikesShopManager : MonoSingleMode<BikesShopManager> {
             WhileCount = 0;
             // Starts at 1, so bike 0 is never drawn; with 5 bikes the draw is 1 to 4.
             int randomBike = Random.Range(1, Bikes.Length);
-            bool a = true;
+            bool allBikesUnlocked = true;
             // Scans every lock overlay; if none is active, every bike is already unlocked and no
             // gems are spent.
             for (int i = 0; i < Bikes.Length; i++) {
                 if (Bikes[i].transform.GetChild(4) != null) {
-                    if (Bikes[i].transform.GetChild(4).gameObject.activeSelf == true) {
-                        a = false;
+                    if (Bikes[i].transform.GetChild(4).gameObject.activeSelf) {
+                        allBikesUnlocked = false;
                     }
                 }
             }
-            if (true == a) {
+            if (allBikesUnlocked) {
                 Debug.Log("车辆全部已经解锁");
                 return;
             }
-            bool flag = false;
+            bool bikeFound = false;
             // Redraws until it hits a still-locked bike; the counter below stops it after 50000
             // tries.
-            while (!flag) {
-                if (Bikes[randomBike].transform.GetChild(4) != null && Bikes[randomBike].transform.GetChild(4).gameObject.activeSelf == true) {
+            while (!bikeFound) {
+                if (Bikes[randomBike].transform.GetChild(4) != null && Bikes[randomBike].transform.GetChild(4).gameObject.activeSelf) {
                     Bikes[randomBike].transform.GetChild(4).gameObject.SetActive(false);
                     Bikes[randomBike].transform.GetChild(1).GetComponent<Image>().color = Color.white;
                     // The price is taken from the static gem count and saved at once, so the
@@ -116,7 +116,7 @@ public class BikesShopManager : MonoSingleMode<BikesShopManager> {
                     EnableCG(NewBikePanel);
                     SetBikeSprite(randomBike);
                     SNM.PlayUnlockedSound();
-                    flag = true;
+                    bikeFound = true;
                     TJSDKBase.Instance.AnalyzeEvent("car" + randomBike, null);
                 } else {
                     randomBike = Random.Range(1, Bikes.Length);

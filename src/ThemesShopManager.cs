@@ -134,7 +134,7 @@ public class ThemesShopManager : MonoSingleMode<ThemesShopManager>
             bool themeFound = false;
             // Random retry until a locked theme is hit. WhileCount stops the loop after 50000
             // tries.
-            while (themeFound != true)
+            while (!themeFound)
             {
 
                 if (Themes[randomTheme].transform.GetChild(1) != null && Themes[randomTheme].transform.GetChild(1).gameObject.activeSelf)
