@@ -45,12 +45,12 @@ public class ChunkManager : MonoBehaviour {
         int i = Random.Range(1, chunksAmount);
         // Centre of the new chunk is the last centre plus half of each width; widths 10 and 6
         // after a chunk at x 0 give x 8.
-        float size = activeChunk.transform.position.x + (activeChunk.GetComponent<ChunkCaracs>().size / 2) + (Chunks[i].GetComponent<ChunkCaracs>().size / 2);
-        Vector2 pos = new Vector2(size, 0);
+        float newChunkX = activeChunk.transform.position.x + (activeChunk.GetComponent<ChunkCaracs>().size / 2) + (Chunks[i].GetComponent<ChunkCaracs>().size / 2);
+        Vector2 pos = new Vector2(newChunkX, 0);
         GameObject newChunkGO = Instantiate(Chunks[i], pos, Quaternion.identity, transform);
         for (int j = 0; j < newChunkGO.transform.childCount; j++) {
             if (newChunkGO.transform.GetChild(j).tag == "Road") {
-                newChunkGO.transform.GetChild(j).GetComponent<SpriteRenderer>().color = (Color)ThemesShopManager.ROADSCOLOR;
+                newChunkGO.transform.GetChild(j).GetComponent<SpriteRenderer>().color = ThemesShopManager.ROADSCOLOR;
             }
         }
         activeChunk = newChunkGO;
