@@ -129,9 +129,9 @@ public class TJAds
     {
         // Only providers that report ready are kept. A counter of 0 sorts first with count -1, and
         // a counter of -1 is pushed last with 999.
-        var adss = VELMENEX.DevKit.TJDK.GetComponentsWithInit<Api>();
+        var apis = VELMENEX.DevKit.TJDK.GetComponentsWithInit<Api>();
         var readies = new List<AdsCount>();
-        foreach (var ads in adss)
+        foreach (var ads in apis)
         {
             var ready = ads.ADReady(param, type);
             Debug.LogWarning(ads.GetType() + " ready = " + ready);
@@ -188,34 +188,34 @@ public class TJAds
     {
         if (readies.Count > 0)
         {
-            var ads = readies[0];
+            var info = readies[0];
             readies.RemoveAt(0);
             // Snapshot taken before this provider's handlers are added. A no-ad result restores
             // it, so handlers do not build up across fallbacks.
             var callback = param.cbi.Clone();
             param.cbi.Add(VELMENEX.DevKit.EventType.曝光, () =>
             {
-                var counter = ads.ads.AdsCounter(type);
+                var counter = info.ads.AdsCounter(type);
                 // Each exposure adds the provider's counter, or 999 when the counter is negative.
                 // A higher counter means the provider is picked less often.
-                ads.count += (counter < 0) ? 999 : counter;
-                Debug.LogWarning(ads.ads.GetType() + " 曝光 counter = " + counter);
+                info.count += (counter < 0) ? 999 : counter;
+                Debug.LogWarning(info.ads.GetType() + " 曝光 counter = " + counter);
             });
             param.cbi.Set(VELMENEX.DevKit.EventType.没有广告, () =>
             {
                 param.cbi = callback;
                 QueueShowAd(readies, param, type);
             });
-            Debug.LogWarning(ads.ads.GetType() + " show ad");
+            Debug.LogWarning(info.ads.GetType() + " show ad");
             switch (type)
             {
                 case Type.banner:
                     // Remembered so the next RemoveBanner can hide the banner through the same
                     // provider.
-                    lastBannerApi = ads.ads;
+                    lastBannerApi = info.ads;
                     break;
             }
-            ads.ads.ShowAD(param, type);
+            info.ads.ShowAD(param, type);
         }
         else
         {
