@@ -63,7 +63,7 @@ public class GameController : MonoBehaviour {
             Debug.Log("获得奖励");
             GEMS += 250;
             PlayerPrefsManager.StaticMethed_SaveGems(GEMS);
-            MonoSingleMode<MessageTip>.mInstance.ToastText("恭喜您获得了评价奖励");
+            MessageTip.mInstance.ToastText("恭喜您获得了评价奖励");
             CommitPanel.HasGetReward = true;
         }
     }
@@ -76,7 +76,7 @@ public class GameController : MonoBehaviour {
     //Screen Changes
     public void SetMenu() {
         gameState = GameState.MENU;
-        MonoSingleMode<SceneManager>.mInstance.Open(SceneManager.mSceneNameEnum.MenuPanel, null);
+        SceneManager.mInstance.Open(SceneManager.mSceneNameEnum.MenuPanel, null);
         TM.UpdateMenuTexts();
     }
 
@@ -85,7 +85,7 @@ public class GameController : MonoBehaviour {
         // later plays start a real run.
         if (PlayerPrefs.GetInt("FIRSTLAUNCH") == 1) {
             gameState = GameState.GAME;
-            MonoSingleMode<SceneManager>.mInstance.Open(SceneManager.mSceneNameEnum.GamePanel, null);
+            SceneManager.mInstance.Open(SceneManager.mSceneNameEnum.GamePanel, null);
             SCORE = 0;
             // Gameplay runs at 1.3 times normal speed, not 1.
             Time.timeScale = 1.3f;
@@ -95,7 +95,7 @@ public class GameController : MonoBehaviour {
             gameState = GameState.TUTORIAL;
 
             TutorialManager.tutorialPhase = TutorialManager.tutoPhase.THROTTLE;
-            MonoSingleMode<SceneManager>.mInstance.Open(SceneManager.mSceneNameEnum.TutorialPanel, null);
+            SceneManager.mInstance.Open(SceneManager.mSceneNameEnum.TutorialPanel, null);
             Time.timeScale = 0;
         }
         TJSDKBase.Instance.AnalyzeEvent("game_start", null);
@@ -107,7 +107,7 @@ public class GameController : MonoBehaviour {
 
     public void SetShop() {
         gameState = GameState.SHOP;
-        MonoSingleMode<SceneManager>.mInstance.Open(SceneManager.mSceneNameEnum.ShopPanel, null);
+        SceneManager.mInstance.Open(SceneManager.mSceneNameEnum.ShopPanel, null);
         // Gems are saved before entering the shop, since the shop reads the saved value and not
         // the static one.
         PPM.SaveGems(GEMS);
@@ -116,23 +116,23 @@ public class GameController : MonoBehaviour {
 
     public void SetSettings() {
         gameState = GameState.SETTINGS;
-        MonoSingleMode<SceneManager>.mInstance.Open(SceneManager.mSceneNameEnum.SettingPanel, null);
+        SceneManager.mInstance.Open(SceneManager.mSceneNameEnum.SettingPanel, null);
     }
 
     public void SetStats() {
         gameState = GameState.STATS;
-        MonoSingleMode<SceneManager>.mInstance.Open(SceneManager.mSceneNameEnum.StartsPanel, null);
+        SceneManager.mInstance.Open(SceneManager.mSceneNameEnum.StartsPanel, null);
         TJSDKBase.Instance.AnalyzeEvent("achievement", null);
     }
 
     public void SetPause() {
         gameState = GameState.PAUSE;
-        MonoSingleMode<SceneManager>.mInstance.Open(SceneManager.mSceneNameEnum.PausePanel, null);
+        SceneManager.mInstance.Open(SceneManager.mSceneNameEnum.PausePanel, null);
     }
 
     public void SetMenuFromPause() {
         gameState = GameState.MENU;
-        MonoSingleMode<SceneManager>.mInstance.Open(SceneManager.mSceneNameEnum.MenuPanel, null);
+        SceneManager.mInstance.Open(SceneManager.mSceneNameEnum.MenuPanel, null);
         ResetPlayerAndRoad();
         TM.UpdateMenuTexts();
         PPM.SaveBestScore(bestScore);

@@ -11,7 +11,7 @@ public class TJApp
         get
         {
             // Channel string taken from the app Manager singleton.
-            return VELMENEX.DevKit.KBI<Manager>.instance.channel;
+            return Manager.instance.channel;
         }
     }
 }

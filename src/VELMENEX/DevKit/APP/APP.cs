@@ -20,7 +20,7 @@ namespace VELMENEX.DevKit.APP
                 switch (Application.platform)
                 {
                     case RuntimePlatform.IPhonePlayer:
-                        return "https://itunes.apple.com/app/id" + KBI<Manager>.instance.appid;
+                        return "https://itunes.apple.com/app/id" + instance.appid;
                     case RuntimePlatform.Android:
                         return "https://play.google.com/store/apps/details?id=" + Application.identifier;
                     default:
