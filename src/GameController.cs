@@ -46,7 +46,7 @@ public class GameController : MonoBehaviour {
     /// Static, so the count of returns to the menu survives scene reloads; the first return shows
     /// no ad.
     /// </summary>
-    private static int First = 0;
+    private static int menuReturns = 0;
     void Awake() {
         TM = GetComponent<TextManager>();
         PPM = GetComponent<PlayerPrefsManager>();
@@ -139,14 +139,14 @@ public class GameController : MonoBehaviour {
         PPM.SaveGems(GEMS);
         FFC.NewFunnyFact();
         // No ad on the first menu return, and none while the first-launch flag is unset.
-        if (First > 0) {
+        if (menuReturns > 0) {
             if (PlayerPrefs.GetInt("FIRSTLAUNCH") == 1) {
                 TJAds.ShowNormal(new TJAds.Param());
             } else {
                 Debug.Log("新手引导");
             }
         }
-        First++;
+        menuReturns++;
 
     }
 

@@ -27,7 +27,7 @@ public abstract class Fresh : IDisposable
     protected GameScene Start(params string[] commands)
     {
         GameController.gameState = GameController.GameState.MENU;
-        typeof(GameController).GetField("First", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+        typeof(GameController).GetField("menuReturns", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         typeof(PushIconPanel).GetField("HasShowPushAd", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         PlayerController.groundedWheels = 0;
         PlayerController.isDead = false;
