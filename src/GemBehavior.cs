@@ -7,11 +7,11 @@ public class GemBehavior : MonoBehaviour {
     ParticleSystem thisParticleSystem;
     SpriteRenderer thisSpriteRenderer;
     bool collided;
-    SoundsManager SM;
+    SoundsManager SNM;
 
     // Start is called before the first frame update
     void Start() {
-        SM = GameObject.FindGameObjectWithTag("SoundsManager").GetComponent<SoundsManager>();
+        SNM = GameObject.FindGameObjectWithTag("SoundsManager").GetComponent<SoundsManager>();
         thisParticleSystem = GetComponentInChildren<ParticleSystem>();
         thisSpriteRenderer = GetComponent<SpriteRenderer>();
     }
@@ -26,7 +26,7 @@ public class GemBehavior : MonoBehaviour {
         // 2-second delay before it is destroyed.
         if (!collided) {
             collided = true;
-            SM.PlayGemSound();
+            SNM.PlayGemSound();
             thisSpriteRenderer.enabled = false;
             thisParticleSystem.Play();
             GameController.GEMS++;
